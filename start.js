@@ -9,11 +9,13 @@ exports.getData = edge.func({ assemblyFile, typeName: 'Mivetro.Cognos.Report.XML
 if (require.main === module) {
   const [server, report] = process.argv.slice(2);
   const call = report === undefined ? exports.invoke : exports.getData;
-  call({ server, report }, (error, text) => {
-    if (error) {
-      console.error(error.message);
-      process.exit(1);
-    }
-    console.log(text);
-  });
+  const fail = error => {
+    console.error(error.message);
+    process.exit(1);
+  };
+  try {
+    call({ server, report }, (error, text) => (error ? fail(error) : console.log(text)));
+  } catch (error) {
+    fail(error);
+  }
 }
